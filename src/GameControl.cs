@@ -1,0 +1,264 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+using System.IO;
+using TalroDor.BallX;
+
+
+[System.Serializable]
+class PlayerData
+{
+	public int bestScore;
+	public int score;
+	public int coins;
+	public float health;
+	public float experience;
+	public float [] xpos;
+	public float [] ypos;
+	public float [] zpos;
+	public string [] name;
+	public int [] type;
+	public int [] numberText;
+	public float [] rcolor;
+	public float [] gcolor;
+	public float [] bcolor;
+	public float [] acolor;
+	// Store player variables
+	public float playerxPos;
+	public float playeryPos;
+	public float playerzPos;
+	public int playerBallCount;
+}
+
+public class GameControl : MonoBehaviour 
+{
+	public static GameControl control;
+	public float health;
+	public float experience;
+	public int bestScore;
+	public int score;
+	public int coins;
+	public List<Cell> BrickPrefabs;
+	public AddBall addBall;
+	public AddCoin addCoin;
+	public List<Transform> t;
+	public List<GameObject> g;
+	public UIManager uiManager;
+	public GameManager gameManager;
+	public float playerxPos;
+	public float playeryPos;
+	public float playerzPos;
+	public int playerBallCount;
+	public Player player;
+
+	/// <summary>
+	/// Only the first instance survives scene loads; any later copy destroys its own GameObject.
+	/// The list and environment variable below are still set on every Awake, even on the copy being
+	/// destroyed.
+	/// </summary>
+	void Awake()
+	{
+		// Not destroyed when loading next scene.
+		if (control == null)
+		{
+			DontDestroyOnLoad (gameObject);
+			control = this;
+		}
+		// There can only be one clone
+		else if (control != this)
+		{
+			Destroy (gameObject);
+		}
+		// Initialize list of filled cells
+		g = new List<GameObject>();
+		// Use the reflection-based serializer
+		System.Environment.SetEnvironmentVariable ("MONO_REFLECTION_SERIALIZER", "yes");
+	}
+	public void Save()
+	{
+		// The file is created or truncated right away, before any data is gathered, and it is
+		// closed only after the JSON is written.
+		StreamWriter file = File.CreateText(Application.persistentDataPath + "/gameinfo.dat");
+		// Refresh best and current score
+		bestScore = Utils.GetBestScore();
+		coins = Utils.GetCoins ();
+		// The current score comes from the static GameManager.cScore, not from this object's score
+		// field.
+		score = GameManager.cScore;
+		PlayerData data = new PlayerData();
+		// Save values of the player.
+		data.health = health;
+		data.experience = experience;
+		data.bestScore = bestScore;
+		data.score = score;
+		data.coins = coins;
+		// get player position and ball count
+		data.playerxPos = player.transform.position.x;
+		data.playeryPos = player.transform.position.y;
+		data.playerzPos = player.transform.position.z;
+		int playerBallCount = player.GetComponent<Player>().GetNRemainingBalls ();
+		data.playerBallCount = playerBallCount;
+		// Refresh screen
+		uiManager.SetHUDBestScore (bestScore);
+		uiManager.SetHUDCurrentScore (score);
+		uiManager.SetHUDCoins (coins);
+		// Get transform components from the grid.
+		GameObject cells = GameObject.Find ("Grid");
+		// Each grid child fills slot i in every array below. All arrays share this length and
+		// index, and Load relies on that pairing.
+		int x = cells.gameObject.transform.childCount;
+		data.xpos = new float[x];
+		data.ypos = new float[x];
+		data.zpos = new float[x];
+		data.name = new string[x];
+		data.type = new int[x];
+		data.numberText = new int[x];
+		data.rcolor = new float[x];
+		data.gcolor = new float[x];
+		data.bcolor = new float[x];
+		data.acolor = new float[x];
+		// Information from the Bricks and Power Ups
+		for (int i = 0; i < x; i++) {
+			// Access to every child
+			GameObject child = cells.transform.GetChild (i).gameObject;
+			data.xpos [i] = child.transform.position.x;
+			data.ypos [i] = child.transform.position.y;
+			data.zpos [i] = child.transform.position.z;
+			data.name [i] = child.name;
+			// Find components from every cell
+			string name = child.name;
+			string name2 = null;
+			if (name == "AddBall(Clone)" || name == "AddCoin(Clone)")
+				name2 = name;
+			else // Remove last two chars
+				name2 = name.Substring (0, name.Length - 2);
+			if (name2 == "Square(Clone)" || name2 == "Square(Clone)_") {
+				data.type [i] = 0;
+			} else if (name2 == "Triangle(Clone)" || name2 == "Triangle(Clone)_") {
+				data.type [i] = 1;
+			} else if (name2 == "Triangle90(Clone)" || name2 == "Triangle90(Clone)_") {
+				data.type [i] = 2;
+			} else if (name2 == "Triangle180(Clone)" || name2 == "Triangle180(Clone)_") {
+				data.type [i] = 3;
+			} else if (name2 == "Triangle270(Clone)" || name2 == "Triangle270(Clone)_") {
+				data.type [i] = 4;
+			} else if (name2 == "Circle(Clone)" || name2 == "Circle(Clone)_") {
+				data.type [i] = 5;
+			}
+			// Only brick names read the Cell component for the hit count and colour. Power-ups get
+			// a count of 0 and opaque white, so every index of the parallel arrays is filled.
+			if ((name2 == "Square(Clone)" || name2 == "Square(Clone)_" ||
+				name2 == "Triangle(Clone)" || name2 == "Triangle(Clone)_" ||
+				name2 == "Triangle90(Clone)" || name2 == "Triangle90(Clone)_" ||
+				name2 == "Triangle180(Clone)" || name2 == "Triangle180(Clone)_" ||
+				name2 == "Triangle270(Clone)" || name2 == "Triangle270(Clone)_" ||
+				name2 == "Circle(Clone)" || name2 == "Circle(Clone)_")) {
+				data.numberText [i] = child.GetComponent<Cell> ().Count;
+				data.rcolor [i] = child.GetComponent<Cell> ().Color.r;
+				data.gcolor [i] = child.GetComponent<Cell> ().Color.g;
+				data.bcolor [i] = child.GetComponent<Cell> ().Color.b;
+				data.acolor [i] = child.GetComponent<Cell> ().Color.a;
+			} 
+			else if (name2 == "AddBall(Clone)" || name2 == "AddBall(Clone)_") {
+				data.numberText [i] = 0;
+				data.rcolor [i] = 1.0f;
+				data.gcolor [i] = 1.0f;
+				data.bcolor [i] = 1.0f;
+				data.acolor [i] = 1.0f;
+			}
+			else if (name2 == "AddCoin(Clone)" || name2 == "AddCoin(Clone)_") {
+				data.numberText [i] = 0;
+				data.rcolor [i] = 1.0f;
+				data.gcolor [i] = 1.0f;
+				data.bcolor [i] = 1.0f;
+				data.acolor [i] = 1.0f;
+			}
+		}
+		// The whole session is stored as a single JSON object. Load reads it back with the same
+		// PlayerData layout, so renaming a field makes older saves lose that value.
+		file.Write (JsonUtility.ToJson (data));
+		file.Close ();
+	}
+	public void Load()
+	{
+		if (File.Exists (Application.persistentDataPath + "/gameinfo.dat")) {
+			StreamReader file = File.OpenText(Application.persistentDataPath + "/gameinfo.dat");
+			PlayerData data = JsonUtility.FromJson<PlayerData> (file.ReadToEnd ());
+			file.Close ();
+			// Get values from saved data.
+			health = data.health;
+			experience = data.experience;
+			bestScore = data.bestScore;
+			score = data.score;
+			coins = data.coins;
+			// Refresh screen
+			uiManager.SetHUDBestScore (bestScore);
+			uiManager.SetHUDCurrentScore (score);
+			uiManager.SetHUDCoins (coins);
+			// Get player position and ball count
+			playerxPos = data.playerxPos;
+			playeryPos = data.playeryPos;
+			playerzPos = data.playerzPos;
+			playerBallCount = data.playerBallCount;
+			// Players are set up before the stored position and ball count are applied, and before
+			// any cells are recreated.
+			gameManager.SetUpPlayers ();
+			SetupPlayer ();
+			// The name array decides how many cells are rebuilt. The other arrays are read at the
+			// same index and must be at least this long.
+			int x = data.name.Length;
+			for (int i = 0; i < x; i++) {
+				string cell = data.name [i];
+				string cell2 = null;
+				if (cell == "AddBall(Clone)" || cell == "AddCoin(Clone)")
+					cell2 = cell;
+				else // Remove last two chars
+					cell2 = cell.Substring (0, cell.Length - 2);
+				switch (cell2) {
+					case "Square(Clone)":
+					case "Square(Clone)_":
+					case "Triangle(Clone)":
+					case "Triangle(Clone)_":
+					case "Triangle90(Clone)":
+					case "Triangle90(Clone)_":
+					case "Triangle180(Clone)":
+					case "Triangle180(Clone)_":
+					case "Triangle270(Clone)":
+					case "Triangle270(Clone)_":
+					case "Circle(Clone)":
+					case "Circle(Clone)_":
+						// The saved type is an index into BrickPrefabs. The list order must match
+						// the 0–5 codes assigned in Save (Square, Triangle, Triangle90,
+						// Triangle180, Triangle270, Circle), or the wrong prefab is spawned.
+						gameManager.CreateSavedBrick (data.xpos[i],data.ypos[i],data.zpos[i],BrickPrefabs[data.type[i]],
+							data.name[i], data.numberText[i]);
+						break;
+					case "AddBall(Clone)":
+						gameManager.CreateSavedPowerUpBall (data.xpos[i],data.ypos[i],data.zpos[i],addBall,
+							data.name[i]);
+						break;
+					case "AddCoin(Clone)":
+						gameManager.CreateSavedPowerUpCoin(data.xpos[i],data.ypos[i],data.zpos[i],addCoin,
+							data.name[i]);
+						break;
+				}
+			}
+		}
+		// Load from scratch
+		else {
+			uiManager.ShowTutorialText1();
+			gameManager.StartGame();
+		}
+	}
+
+	public void SetupPlayer()
+	{
+		// Set up the player
+		player.transform.position = new Vector3 (playerxPos, playeryPos, playerzPos);
+		player.GetComponent<Player>().SetNRemainingBalls (playerBallCount);
+		player.GetComponent<Player> ().SetUpBalls1 (playerBallCount);
+		player.GetComponent<Player>().SubscribeToInputManagers ();
+	}
+
+} // class GameControl
