@@ -191,6 +191,7 @@ public class GameControl : MonoBehaviour
 			experience = data.experience;
 			bestScore = data.bestScore;
 			score = data.score;
+			GameManager.cScore = score;
 			coins = data.coins;
 			// Refresh screen
 			uiManager.SetHUDBestScore (bestScore);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace TalroDor.BallX;
+
+// Power-up that gives a ball
+public class AddBall : MonoBehaviour
+{
+}
