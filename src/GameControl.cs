@@ -236,10 +236,12 @@ public class GameControl : MonoBehaviour
 							data.name[i], data.numberText[i]);
 						break;
 					case "AddBall(Clone)":
+					case "AddBall(Clone)_":
 						gameManager.CreateSavedPowerUpBall (data.xpos[i],data.ypos[i],data.zpos[i],addBall,
 							data.name[i]);
 						break;
 					case "AddCoin(Clone)":
+					case "AddCoin(Clone)_":
 						gameManager.CreateSavedPowerUpCoin(data.xpos[i],data.ypos[i],data.zpos[i],addCoin,
 							data.name[i]);
 						break;

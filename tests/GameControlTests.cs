@@ -39,7 +39,7 @@ public class GameControlTests
 		control.gameManager.CreateSavedBrick (1, 2, 0, control.BrickPrefabs [1], "Triangle(Clone)_3", 4);
 		control.gameManager.CreateSavedBrick (3, 2, 0, control.BrickPrefabs [4], "Triangle270(Clone)_12", 7);
 		control.gameManager.CreateSavedPowerUpBall (0, 1, 0, control.addBall, "AddBall(Clone)");
-		control.gameManager.CreateSavedPowerUpCoin (2, 1, 0, control.addCoin, "AddCoin(Clone)");
+		control.gameManager.CreateSavedPowerUpCoin (2, 1, 0, control.addCoin, "AddCoin(Clone)_12");
 		GameManager.cScore = 12;
 		control.player.transform.position = new Vector3 (2, -4, 0);
 		control.player.SetNRemainingBalls (3);
