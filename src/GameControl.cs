@@ -97,8 +97,7 @@ public class GameControl : MonoBehaviour
 		data.playerxPos = player.transform.position.x;
 		data.playeryPos = player.transform.position.y;
 		data.playerzPos = player.transform.position.z;
-		int playerBallCount = player.GetComponent<Player>().GetNRemainingBalls ();
-		data.playerBallCount = playerBallCount;
+		data.playerBallCount = player.GetNRemainingBalls ();
 		// Refresh screen
 		uiManager.SetHUDBestScore (bestScore);
 		uiManager.SetHUDCurrentScore (score);
@@ -107,7 +106,7 @@ public class GameControl : MonoBehaviour
 		GameObject cells = GameObject.Find ("Grid");
 		// Each grid child fills slot i in every array below. All arrays share this length and
 		// index, and Load relies on that pairing.
-		int x = cells.gameObject.transform.childCount;
+		int x = cells.transform.childCount;
 		data.xpos = new float[x];
 		data.ypos = new float[x];
 		data.zpos = new float[x];
@@ -259,9 +258,9 @@ public class GameControl : MonoBehaviour
 	{
 		// Set up the player
 		player.transform.position = new Vector3 (playerxPos, playeryPos, playerzPos);
-		player.GetComponent<Player>().SetNRemainingBalls (playerBallCount);
-		player.GetComponent<Player> ().SetUpBalls1 (playerBallCount);
-		player.GetComponent<Player>().SubscribeToInputManagers ();
+		player.SetNRemainingBalls (playerBallCount);
+		player.SetUpBalls1 (playerBallCount);
+		player.SubscribeToInputManagers ();
 	}
 
 } // class GameControl

@@ -45,10 +45,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public T GetComponent<T> ()
-		{
-			return gameObject.GetComponent<T> ();
-		}
 	}
 
 	public class MonoBehaviour : Component
@@ -59,7 +55,6 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component> ();
 		public Transform transform;
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get; private set; } = true;
 		public GameObject (string name)
 		{

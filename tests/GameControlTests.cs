@@ -87,7 +87,7 @@ public class GameControlTests
 		Input.buttonReleased = true;
 		GameObject.Find ("InputManager").SendMessage ("Update");
 		Input.buttonReleased = false;
-		Assert.Equal (10, control.player.transform.GetChild (2).GetComponent<Rigidbody2D> ().velocity.y);
+		Assert.Equal (10, control.player.transform.GetChild (2).gameObject.GetComponent<Rigidbody2D> ().velocity.y);
 		// Names, places, counts, prefab colours, player and score come back as they were saved
 		control.Save ();
 		Assert.Equal (saved, Saved ());
