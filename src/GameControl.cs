@@ -103,70 +103,70 @@ public class GameControl : MonoBehaviour
 		uiManager.SetHUDCurrentScore (score);
 		uiManager.SetHUDCoins (coins);
 		// Get transform components from the grid.
-		GameObject cells = GameObject.Find ("Grid");
+		GameObject grid = GameObject.Find ("Grid");
 		// Each grid child fills slot i in every array below. All arrays share this length and
 		// index, and Load relies on that pairing.
-		int x = cells.transform.childCount;
-		data.xpos = new float[x];
-		data.ypos = new float[x];
-		data.zpos = new float[x];
-		data.name = new string[x];
-		data.type = new int[x];
-		data.numberText = new int[x];
-		data.rcolor = new float[x];
-		data.gcolor = new float[x];
-		data.bcolor = new float[x];
-		data.acolor = new float[x];
+		int count = grid.transform.childCount;
+		data.xpos = new float[count];
+		data.ypos = new float[count];
+		data.zpos = new float[count];
+		data.name = new string[count];
+		data.type = new int[count];
+		data.numberText = new int[count];
+		data.rcolor = new float[count];
+		data.gcolor = new float[count];
+		data.bcolor = new float[count];
+		data.acolor = new float[count];
 		// Information from the Bricks and Power Ups
-		for (int i = 0; i < x; i++) {
+		for (int i = 0; i < count; i++) {
 			// Access to every child
-			GameObject child = cells.transform.GetChild (i).gameObject;
+			GameObject child = grid.transform.GetChild (i).gameObject;
 			data.xpos [i] = child.transform.position.x;
 			data.ypos [i] = child.transform.position.y;
 			data.zpos [i] = child.transform.position.z;
 			data.name [i] = child.name;
 			// Find components from every cell
 			string name = child.name;
-			string name2 = null;
+			string baseName = null;
 			if (name == "AddBall(Clone)" || name == "AddCoin(Clone)")
-				name2 = name;
+				baseName = name;
 			else // Remove last two chars
-				name2 = name.Substring (0, name.Length - 2);
-			if (name2 == "Square(Clone)" || name2 == "Square(Clone)_") {
+				baseName = name.Substring (0, name.Length - 2);
+			if (baseName == "Square(Clone)" || baseName == "Square(Clone)_") {
 				data.type [i] = 0;
-			} else if (name2 == "Triangle(Clone)" || name2 == "Triangle(Clone)_") {
+			} else if (baseName == "Triangle(Clone)" || baseName == "Triangle(Clone)_") {
 				data.type [i] = 1;
-			} else if (name2 == "Triangle90(Clone)" || name2 == "Triangle90(Clone)_") {
+			} else if (baseName == "Triangle90(Clone)" || baseName == "Triangle90(Clone)_") {
 				data.type [i] = 2;
-			} else if (name2 == "Triangle180(Clone)" || name2 == "Triangle180(Clone)_") {
+			} else if (baseName == "Triangle180(Clone)" || baseName == "Triangle180(Clone)_") {
 				data.type [i] = 3;
-			} else if (name2 == "Triangle270(Clone)" || name2 == "Triangle270(Clone)_") {
+			} else if (baseName == "Triangle270(Clone)" || baseName == "Triangle270(Clone)_") {
 				data.type [i] = 4;
-			} else if (name2 == "Circle(Clone)" || name2 == "Circle(Clone)_") {
+			} else if (baseName == "Circle(Clone)" || baseName == "Circle(Clone)_") {
 				data.type [i] = 5;
 			}
 			// Only brick names read the Cell component for the hit count and colour. Power-ups get
 			// a count of 0 and opaque white, so every index of the parallel arrays is filled.
-			if ((name2 == "Square(Clone)" || name2 == "Square(Clone)_" ||
-				name2 == "Triangle(Clone)" || name2 == "Triangle(Clone)_" ||
-				name2 == "Triangle90(Clone)" || name2 == "Triangle90(Clone)_" ||
-				name2 == "Triangle180(Clone)" || name2 == "Triangle180(Clone)_" ||
-				name2 == "Triangle270(Clone)" || name2 == "Triangle270(Clone)_" ||
-				name2 == "Circle(Clone)" || name2 == "Circle(Clone)_")) {
+			if ((baseName == "Square(Clone)" || baseName == "Square(Clone)_" ||
+				baseName == "Triangle(Clone)" || baseName == "Triangle(Clone)_" ||
+				baseName == "Triangle90(Clone)" || baseName == "Triangle90(Clone)_" ||
+				baseName == "Triangle180(Clone)" || baseName == "Triangle180(Clone)_" ||
+				baseName == "Triangle270(Clone)" || baseName == "Triangle270(Clone)_" ||
+				baseName == "Circle(Clone)" || baseName == "Circle(Clone)_")) {
 				data.numberText [i] = child.GetComponent<Cell> ().Count;
 				data.rcolor [i] = child.GetComponent<Cell> ().Color.r;
 				data.gcolor [i] = child.GetComponent<Cell> ().Color.g;
 				data.bcolor [i] = child.GetComponent<Cell> ().Color.b;
 				data.acolor [i] = child.GetComponent<Cell> ().Color.a;
 			} 
-			else if (name2 == "AddBall(Clone)" || name2 == "AddBall(Clone)_") {
+			else if (baseName == "AddBall(Clone)" || baseName == "AddBall(Clone)_") {
 				data.numberText [i] = 0;
 				data.rcolor [i] = 1.0f;
 				data.gcolor [i] = 1.0f;
 				data.bcolor [i] = 1.0f;
 				data.acolor [i] = 1.0f;
 			}
-			else if (name2 == "AddCoin(Clone)" || name2 == "AddCoin(Clone)_") {
+			else if (baseName == "AddCoin(Clone)" || baseName == "AddCoin(Clone)_") {
 				data.numberText [i] = 0;
 				data.rcolor [i] = 1.0f;
 				data.gcolor [i] = 1.0f;
@@ -207,15 +207,15 @@ public class GameControl : MonoBehaviour
 			SetupPlayer ();
 			// The name array decides how many cells are rebuilt. The other arrays are read at the
 			// same index and must be at least this long.
-			int x = data.name.Length;
-			for (int i = 0; i < x; i++) {
-				string cell = data.name [i];
-				string cell2 = null;
-				if (cell == "AddBall(Clone)" || cell == "AddCoin(Clone)")
-					cell2 = cell;
+			int count = data.name.Length;
+			for (int i = 0; i < count; i++) {
+				string name = data.name [i];
+				string baseName = null;
+				if (name == "AddBall(Clone)" || name == "AddCoin(Clone)")
+					baseName = name;
 				else // Remove last two chars
-					cell2 = cell.Substring (0, cell.Length - 2);
-				switch (cell2) {
+					baseName = name.Substring (0, name.Length - 2);
+				switch (baseName) {
 					case "Square(Clone)":
 					case "Square(Clone)_":
 					case "Triangle(Clone)":
