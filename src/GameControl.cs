@@ -127,7 +127,7 @@ public class GameControl : MonoBehaviour
 			data.name [i] = child.name;
 			// Find components from every cell
 			string name = child.name;
-			string baseName = null;
+			string baseName;
 			if (name == "AddBall(Clone)" || name == "AddCoin(Clone)")
 				baseName = name;
 			else // Remove last two chars
@@ -147,12 +147,12 @@ public class GameControl : MonoBehaviour
 			}
 			// Only brick names read the Cell component for the hit count and colour. Power-ups get
 			// a count of 0 and opaque white, so every index of the parallel arrays is filled.
-			if ((baseName == "Square(Clone)" || baseName == "Square(Clone)_" ||
+			if (baseName == "Square(Clone)" || baseName == "Square(Clone)_" ||
 				baseName == "Triangle(Clone)" || baseName == "Triangle(Clone)_" ||
 				baseName == "Triangle90(Clone)" || baseName == "Triangle90(Clone)_" ||
 				baseName == "Triangle180(Clone)" || baseName == "Triangle180(Clone)_" ||
 				baseName == "Triangle270(Clone)" || baseName == "Triangle270(Clone)_" ||
-				baseName == "Circle(Clone)" || baseName == "Circle(Clone)_")) {
+				baseName == "Circle(Clone)" || baseName == "Circle(Clone)_") {
 				data.numberText [i] = child.GetComponent<Cell> ().Count;
 				data.rcolor [i] = child.GetComponent<Cell> ().Color.r;
 				data.gcolor [i] = child.GetComponent<Cell> ().Color.g;
@@ -210,7 +210,7 @@ public class GameControl : MonoBehaviour
 			int count = data.name.Length;
 			for (int i = 0; i < count; i++) {
 				string name = data.name [i];
-				string baseName = null;
+				string baseName;
 				if (name == "AddBall(Clone)" || name == "AddCoin(Clone)")
 					baseName = name;
 				else // Remove last two chars
